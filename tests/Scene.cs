@@ -1,0 +1,57 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine's state is static, so the tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+// Each test starts from an empty scene and builds in code what the game's scene would hold.
+public abstract class Scene {
+	protected Scene () {
+		Engine.NewScene ();
+	}
+	protected static void Run (float seconds) {
+		for (int i = 0; i < MathF.Round (seconds / 0.02f); i++)
+			Engine.Step (0.02f);
+	}
+	protected static GameObject At (string name, float x, float y = 0, float z = 0) {
+		GameObject g = new GameObject (name);
+		g.transform.position = new Vector3 (x, y, z);
+		return g;
+	}
+	protected static GameObject Find (string name) => Engine.scene.Find (g => g.name == name);
+	protected static void Near (Vector3 expected, Vector3 actual) {
+		Assert.True (Vector3.Distance (expected, actual) < 1e-3f, $"expected {expected}, got {actual}");
+	}
+	protected static void Set (object target, string field, object value) {
+		target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue (target, value);
+	}
+	protected static T Get<T> (object target, string field) {
+		return (T)target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue (target);
+	}
+	// A limb as the fighters have them: hinged to its parent limb, aiming at its own pointer.
+	protected static GameObject Limb (string name, GameObject parent = null, int layer = 8, float x = 0) {
+		GameObject limb = At (name, x);
+		limb.layer = layer;
+		Rigidbody body = limb.AddComponent<Rigidbody> ();
+		limb.AddComponent<Collider> ();
+		limb.AddComponent<Konczyna> ().pointer = At ("Pointer", x + 1);
+		if (parent != null)
+			limb.AddComponent<HingeJoint> ().connectedBody = parent.GetComponent<Rigidbody> ();
+		return limb;
+	}
+	// The joystick's pad and its knob, the pad's centre at (100, 100).
+	protected static VirtualJoystick Joystick (float procentEkranu = 0.1f) {
+		GameObject pad = new GameObject ("Pad");
+		pad.AddComponent<RectTransform> ().position = new Vector3 (100, 100);
+		pad.AddComponent<Image> ();
+		GameObject knob = new GameObject ("Knob");
+		knob.AddComponent<RectTransform> ().parent = pad.transform;
+		knob.AddComponent<Image> ();
+		VirtualJoystick joystick = pad.AddComponent<VirtualJoystick> ();
+		joystick.procentEkranu = procentEkranu;
+		return joystick;
+	}
+}
