@@ -21,6 +21,11 @@ public abstract class Scene {
 		g.transform.position = new Vector3 (x, y, z);
 		return g;
 	}
+	protected static GameObject Child (GameObject parent, string name, float y = 0) {
+		GameObject child = At (name, 0, y);
+		child.transform.parent = parent.transform;
+		return child;
+	}
 	protected static GameObject Find (string name) => Engine.scene.Find (g => g.name == name);
 	protected static void Near (Vector3 expected, Vector3 actual) {
 		Assert.True (Vector3.Distance (expected, actual) < 1e-3f, $"expected {expected}, got {actual}");
@@ -41,6 +46,21 @@ public abstract class Scene {
 		if (parent != null)
 			limb.AddComponent<HingeJoint> ().connectedBody = parent.GetComponent<Rigidbody> ();
 		return limb;
+	}
+	protected static GameObject Fist () {
+		GameObject debris = new GameObject ("Debris");
+		debris.AddComponent<ParticleSystem> ();
+		debris.AddComponent<ParticleSystemRenderer> ();
+		debris.AddComponent<WybuchPiesci> ();
+		GameObject fist = new GameObject ("Piesc") { tag = "BronSkill" };
+		fist.AddComponent<Rigidbody> ();
+		fist.AddComponent<Collider> ();
+		fist.AddComponent<Animation> ();
+		Child (fist, "Forearm").AddComponent<Renderer> ();
+		Child (fist, "Fist").AddComponent<Renderer> ();
+		Piesc piesc = fist.AddComponent<Piesc> ();
+		(piesc.damage, piesc.destruktor) = (30, Engine.Prefab (debris));
+		return Engine.Prefab (fist);
 	}
 	// The joystick's pad and its knob, the pad's centre at (100, 100).
 	protected static VirtualJoystick Joystick (float procentEkranu = 0.1f) {

@@ -36,7 +36,7 @@ namespace UnityEngine {
 			List<Coroutine> waiting = new List<Coroutine> (routines);
 			List<MonoBehaviour> behaviours = Live<MonoBehaviour> ();
 			foreach (MonoBehaviour b in behaviours) {
-				if (b.started || !b.gameObject.activeInHierarchy)
+				if (b.started)
 					continue;
 				b.started = true;
 				if (Call (b, "Start", null) is IEnumerator routine)
@@ -64,9 +64,7 @@ namespace UnityEngine {
 		}
 		internal static object Call (MonoBehaviour b, string method, object value) {
 			MethodInfo m = b.GetType ().GetMethod (method, Any);
-			if (m == null)
-				return null;
-			return m.Invoke (b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters ().Length == 0 ? null : new [] { value }, null);
+			return m?.Invoke (b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters ().Length == 0 ? null : new [] { value }, null);
 		}
 	}
 
