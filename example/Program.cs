@@ -1,5 +1,4 @@
-// The host's part, as the game's scene and the engine would do it: builds the fighters and the controls,
-// runs the frame loop for four seconds while pressing the controls, and prints what happened.
+// The host's part: builds what the game's scene holds, plays four seconds of it, and prints what happened.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +18,6 @@ static class Program {
 	static GameObject Ui (string name, Transform parent) {
 		GameObject g = new GameObject (name);
 		g.AddComponent<RectTransform> ().parent = parent;
-		g.transform.position = new Vector3 (150, 150);
 		g.AddComponent<Image> ();
 		return g;
 	}
@@ -30,13 +28,13 @@ static class Program {
 		Transform root = Make (layer == 8 ? "Player" : "Bot", null, x, 1).transform;
 		root.gameObject.layer = layer;
 		float ahead = layer == 8 ? 1 : -1;
+		GameObject aim = Make ("Aim", root, ahead * 3, 1), pushAt = Make ("PushAt", root, ahead * 1.5f, 2);
 		Dictionary<string, Konczyna> limbs = new Dictionary<string, Konczyna> ();
 		foreach (string limb in new [] { "Head", "Body", "RightHand", "LeftHand", "RightFoot", "LeftFoot" }) {
 			Transform parent = limb == "Head" ? root : limbs [limb == "Body" ? "Head" : "Body"].transform;
 			float z = limb.StartsWith ("Right") ? -0.5f : limb.StartsWith ("Left") ? 0.5f : 0;
 			GameObject g = Make (limb, parent, limb.EndsWith ("Hand") ? ahead / 2 : 0, limb == "Head" ? 2 : -1, z);
 			g.AddComponent<Rigidbody> ().drag = limb == "Head" ? 250 : 20;
-			g.AddComponent<Collider> ();
 			g.AddComponent<ParticleSystem> ();
 			g.AddComponent<ParticleSystemRenderer> ().sharedMaterial = skin;
 			if (limb != "Head")
@@ -44,25 +42,36 @@ static class Program {
 			g.AddComponent<GetHit> ().text = prefabs [0];
 			Konczyna k = limbs [limb] = g.AddComponent<Konczyna> ();
 			(k.rightHand, k.leftHand, k.foot, k.sposob) = (limb == "RightHand", limb == "LeftHand", limb.EndsWith ("Foot"), 1);
-			k.pointer = Make (limb + "Pointer", root, ahead * 3, 1, z);
+			k.pointer = aim;
 			if (limb.EndsWith ("Hand")) {
 				CreatWeapon creat = g.AddComponent<CreatWeapon> ();
 				(creat.weapons, creat.bot) = (new [] { prefabs [1] }, layer != 8);
-				g.AddComponent<Blok> ().pointer = k.pointer;
-				g.AddComponent<Odepchniecie> ().pushPointer = Make (limb + "Push", root, ahead * 1.5f, 2, z);
+				g.AddComponent<Blok> ().pointer = aim;
+				Odepchniecie push = g.AddComponent<Odepchniecie> ();
+				push.pushPointer = pushAt;
+				if (limb == "LeftHand")
+					(push.PrzeciwnyHand, limbs ["RightHand"].GetComponent<Odepchniecie> ().PrzeciwnyHand) = (limbs ["RightHand"].gameObject, g);
 			}
 			if (limb == "Body") {
 				g.tag = limbs ["Head"].gameObject.tag = "Cialo";
 				g.AddComponent<Armor> ().armor = new [] { null, prefabs [2] };
 			}
 		}
-		limbs ["RightHand"].GetComponent<Odepchniecie> ().PrzeciwnyHand = limbs ["LeftHand"].gameObject;
-		limbs ["LeftHand"].GetComponent<Odepchniecie> ().PrzeciwnyHand = limbs ["RightHand"].gameObject;
 		return limbs;
 	}
 
+	static readonly HashSet<TextMesh> shown = new HashSet<TextMesh> ();
+
+	static void Play (float seconds) {
+		for (int frame = 0; frame < seconds / 0.02f; frame++) {
+			Engine.Step (0.02f);
+			foreach (GameObject g in Engine.scene)
+				if (g.GetComponent<TextMesh> () is TextMesh text && shown.Add (text))
+					Console.WriteLine ($"Damage shown: {text.text}");
+		}
+	}
+
 	static void Main () {
-		UnityEngine.Random.InitState (7);
 		GameObject[] prefabs = new [] { "DamageText", "Sword", "Armour", "Debris", "Piesc" }.Select (n => new GameObject (n)).ToArray ();
 		GameObject sword = prefabs [1], debris = prefabs [3], fist = prefabs [4];
 		Make ("Label", prefabs [0].transform, 0, 0).AddComponent<TextMesh> ();
@@ -111,30 +120,27 @@ static class Program {
 		path.gameObject.AddComponent<Camera> ();
 		path.GetType ().GetField ("targePosition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue (path, new Vector3 (-98, 5, -8));
 
-		Dictionary<int, Action> presses = new Dictionary<int, Action> {
-			[5] = () => joystick.OnPointerDown (new PointerEventData (new Vector2 (165, 150))),
-			[30] = () => joystick.OnPointerUp (null),
-			[40] = () => { player ["RightHand"].Throw (); button.MakeColldownForEvent (); },
-			[60] = player ["LeftHand"].GetComponent<Blok> ().StartBlock,
-			[80] = player ["LeftHand"].GetComponent<Blok> ().StopBlock,
-			[90] = () => { player ["RightHand"].GetComponent<Odepchniecie> ().StartPush (); player ["LeftHand"].GetComponent<Odepchniecie> ().StartPush (); },
-			[120] = spell.StartSpell,
-			[150] = () => {
-				GameObject weapon = player ["RightHand"].GetComponent<CreatWeapon> ().weapon;
-				weapon.GetComponent<Rigidbody> ().velocity = new Vector3 (12, 0, 0);
-				bot ["Body"].gameObject.SendMessage ("OnCollisionEnter", new Collision (weapon.transform.GetChild (0).GetComponent<Collider> ()));
-			},
-		};
-		HashSet<TextMesh> shown = new HashSet<TextMesh> ();
-		for (int frame = 0; frame < 200; frame++) {
-			if (presses.TryGetValue (frame, out Action press))
-				press ();
-			Engine.Step (0.02f);
-			foreach (GameObject g in Engine.scene)
-				if (g.GetComponent<TextMesh> () is TextMesh text && shown.Add (text))
-					Console.WriteLine ($"{frame * 0.02f:F2}s: the player's sword hits the bot's body at speed 12, damage shown: {text.text}");
-		}
-		Console.WriteLine ($"the player stands at {si.player.position}, the bot at {si.transform.position}");
+		Play (0.1f);
+		joystick.OnPointerDown (new PointerEventData (new Vector2 (15, 0)));
+		Play (0.5f);
+		joystick.OnPointerUp (null);
+		player ["RightHand"].Throw ();
+		button.MakeColldownForEvent ();
+		Play (0.4f);
+		player ["LeftHand"].GetComponent<Blok> ().StartBlock ();
+		Play (0.4f);
+		player ["LeftHand"].GetComponent<Blok> ().StopBlock ();
+		player ["RightHand"].GetComponent<Odepchniecie> ().StartPush ();
+		player ["LeftHand"].GetComponent<Odepchniecie> ().StartPush ();
+		Play (0.6f);
+		spell.StartSpell ();
+		Play (0.6f);
+		GameObject weapon = player ["RightHand"].GetComponent<CreatWeapon> ().weapon;
+		weapon.GetComponent<Rigidbody> ().velocity = new Vector3 (12, 0, 0);
+		Console.WriteLine ("The player's sword hits the bot's body at speed 12.");
+		bot ["Body"].gameObject.SendMessage ("OnCollisionEnter", new Collision (weapon.transform.GetChild (0).GetComponent<Collider> ()));
+		Play (1);
+		Console.WriteLine ($"The player stands at {si.player.position}, the bot at {si.transform.position}");
 		foreach (var (who, limbs) in new [] { ("player", player), ("bot", bot) })
 			Console.WriteLine ($"{who}'s hp: " + string.Join (", ", limbs.Select (l => $"{l.Key} {(l.Value == null ? "lost" : l.Value.hp)}")));
 	}

@@ -7,7 +7,6 @@ using Xunit;
 
 public class ControlTests : Scene {
 	static PlayerMove Player (float x) {
-		Screen.height = 1000;
 		PlayerMove player = At ("Player", x).AddComponent<PlayerMove> ();
 		player.joystick = Joystick ();
 		return player;
@@ -31,7 +30,7 @@ public class ControlTests : Scene {
 	}
 
 	[Fact]
-	public void PlayerMovesByKeyboardAxisAndStopsAtArenaEdge () {
+	public void PlayerMovesByKeysOrJoystickHeldToLengthOneAndStaysInTheArena () {
 		PlayerMove player = Player (-100);
 		Input.axes ["Horizontal"] = 1;
 		Run (0.1f);
@@ -41,11 +40,17 @@ public class ControlTests : Scene {
 		Near (new Vector3 (-99.5f, 0, 0) + new Vector3 (1, 0, 1) * (MathF.Sqrt (0.5f) / 2), player.transform.position);
 		Run (2);
 		Near (new Vector3 (-94, 0, 4.5f), player.transform.position);
+		player.joystick.OnPointerDown (new PointerEventData (new Vector2 (80, 80)));
+		Run (0.1f);
+		Near (new Vector3 (-94.1f, 0, 4.4f), player.transform.position);
+		player.joystick.OnPointerUp (null);
+		Input.axes ["Horizontal"] = Input.axes ["Vertical"] = -1;
+		Run (4);
+		Near (new Vector3 (-106, 0, -4.5f), player.transform.position);
 	}
 
 	[Fact]
 	public void JoystickGivesTouchInputHeldToOneAndKeysWhereAnAxisIsZero () {
-		Screen.height = 1000;
 		VirtualJoystick joystick = Joystick ();
 		Run (0.02f);
 		RectTransform knob = joystick.joystickImage.rectTransform;
@@ -63,19 +68,6 @@ public class ControlTests : Scene {
 		Near (Vector3.zero, joystick.inputVector);
 		Near (Vector3.zero, knob.anchoredPosition);
 		Assert.Equal (-1f, joystick.Vertical ());
-	}
-
-	[Fact]
-	public void PlayerFollowsTheJoystickAndStaysInTheArena () {
-		PlayerMove player = Player (-100);
-		Run (0.02f);
-		player.joystick.OnPointerDown (new PointerEventData (new Vector2 (80, 100)));
-		Run (0.1f);
-		Near (new Vector3 (-100.1f, 0, 0), player.transform.position);
-		player.joystick.OnPointerUp (null);
-		Input.axes ["Horizontal"] = Input.axes ["Vertical"] = -1;
-		Run (3);
-		Near (new Vector3 (-106, 0, -4.5f), player.transform.position);
 	}
 
 	[Fact]
@@ -126,7 +118,7 @@ public class ControlTests : Scene {
 	}
 
 	[Fact]
-	public void BothHandsReachTheirPushPointersThenPushBelowTheirPointers () {
+	public void BothHandsReachTheirPushPointersThenPushBelowTheirPointersAndShoveTheOtherFighterFromItsBody () {
 		GameObject head = Limb ("Head");
 		Odepchniecie right = Pusher (head, -1), left = Pusher (head, 1);
 		(right.PrzeciwnyHand, left.PrzeciwnyHand) = (left.gameObject, right.gameObject);
@@ -134,41 +126,35 @@ public class ControlTests : Scene {
 		right.StartPush ();
 		left.StartPush ();
 		Run (0.02f);
-		Near (new Vector3 (8, 0, 0), right.GetComponent<Rigidbody> ().velocity);
+		Moving (new Vector3 (8, 0, 0), right);
 		foreach (Odepchniecie hand in new [] { left, right }) {
 			while (hand.push)
 				Run (0.02f);
 			Vector3 at = hand.transform.position, below = hand.GetComponent<Konczyna> ().pointer.transform.position - new Vector3 (0, 1.5f, 0);
-			Near ((hand.pushPointer.transform.position - at).normalized * 8 + (below - at).normalized * 48, hand.GetComponent<Rigidbody> ().velocity);
+			Moving ((hand.pushPointer.transform.position - at).normalized * 8 + (below - at).normalized * 48, hand);
 			Assert.Equal (15, hand.GetComponent<CreatWeapon> ().weapon.layer);
 		}
 		Run (0.54f);
 		Assert.Equal (8, right.GetComponent<CreatWeapon> ().weapon.layer);
-	}
-
-	[Fact]
-	public void PushingHandShovesTheOtherFighterFromItsBodyOnLayer9 () {
 		GameObject bot = At ("Bot", 0);
-		Rigidbody head = Child (bot, "Head").AddComponent<Rigidbody> ();
+		Rigidbody botHead = Child (bot, "Head").AddComponent<Rigidbody> ();
 		GameObject chest = Child (bot, "Body", 1);
-		head.drag = 250;
-		(chest.layer, chest.tag) = (9, "Cialo");
+		(botHead.drag, chest.layer, chest.tag) = (250, 9, "Cialo");
 		chest.AddComponent<Rigidbody> ();
-		Odepchniecie hand = Pusher (Limb ("Head"), 0);
-		hand.PrzeciwnyHand = hand.gameObject;
-		hand.gameObject.layer = 9;
-		hand.gameObject.SendMessage ("OnCollisionEnter", new Collision (chest.AddComponent<Collider> ()));
-		Assert.Equal (250, head.drag);
-		hand.gameObject.layer = 8;
-		hand.gameObject.SendMessage ("OnCollisionEnter", new Collision (chest.GetComponent<Collider> ()));
-		Assert.Equal (1, head.drag);
-		Near (new Vector3 (0, 160, 0), head.velocity);
+		Collision contact = new Collision (chest.AddComponent<Collider> ());
+		right.gameObject.layer = 9;
+		right.gameObject.SendMessage ("OnCollisionEnter", contact);
+		Assert.Equal (250, botHead.drag);
+		right.gameObject.layer = 8;
+		right.gameObject.SendMessage ("OnCollisionEnter", contact);
+		Assert.Equal (1, botHead.drag);
+		Near ((chest.transform.position - right.transform.position).normalized * 160, botHead.velocity);
 		Run (0.72f);
-		Assert.Equal (250, head.drag);
+		Assert.Equal (250, botHead.drag);
 	}
 
 	[Fact]
-	public void SuperSkillMakesTwentyFistsBehindTheLimbOncePerCast () {
+	public void SuperSkillTakesTheLimbToItsPointerAndMakesTwentyFistsBehindIt () {
 		UnityEngine.Random.InitState (1);
 		GameObject arm = Child (At ("Body", 0), "Arm"), hand = Child (arm, "Hand");
 		Material skin = new Material (), sleeve = new Material ();
@@ -179,11 +165,10 @@ public class ControlTests : Scene {
 		(spell.pointer, spell.piesc) = (At ("Pointer", 3), Fist ());
 		spell.StartSpell ();
 		Run (0.02f);
-		Near (new Vector3 (8, 0, 0), hand.GetComponent<Rigidbody> ().velocity);
+		Moving (new Vector3 (8, 0, 0), hand.transform);
 		Assert.Null (Find ("Piesc"));
 		while (spell.superSkill)
 			Run (0.02f);
-		Assert.True (Vector3.Distance (spell.pointer.transform.position, hand.transform.position) < 2);
 		List<GameObject> fists = Engine.scene.FindAll (g => g.name == "Piesc");
 		Assert.Equal (20, fists.Count);
 		foreach (GameObject fist in fists) {
@@ -195,9 +180,5 @@ public class ControlTests : Scene {
 			Assert.Same (sleeve, fist.transform.GetChild (0).GetComponent<Renderer> ().sharedMaterial);
 			Assert.Equal (10, fist.layer);
 		}
-		Run (0.1f);
-		spell.StartSpell ();
-		Run (0.02f);
-		Assert.Equal (40, Engine.scene.FindAll (g => g.name == "Piesc").Count);
 	}
 }

@@ -64,24 +64,7 @@ public class FightTests : Scene {
 	}
 
 	[Fact]
-	public void WeaponHitTakesSpeedTimesPedLessDefAndShowsIt () {
-		GameObject hand = Hand (8);
-		Konczyna limb = Target (5);
-		Run (0.02f);
-		Hit (limb, hand.GetComponent<CreatWeapon> ().weapon, 10);
-		Assert.Equal (85, limb.hp);
-		Assert.True (limb.GetComponent<ParticleSystem> ().isPlaying);
-		TextMesh text = Find ("DamageText").GetComponentInChildren<TextMesh> ();
-		Assert.Equal ("-15", text.text);
-		Assert.Equal (Color.red, text.color);
-		Run (1.5f);
-		Assert.NotNull (Find ("DamageText"));
-		Run (0.2f);
-		Assert.Null (Find ("DamageText"));
-	}
-
-	[Fact]
-	public void WeaponDealsNothingWhenBlockedOwnLayerSlowUnlistedOrWeaker () {
+	public void WeaponHitTakesSpeedTimesPedLessDefAndShowsItUnlessBlockedOwnSlowUnlistedOrWeaker () {
 		GameObject hand = Hand (8);
 		Konczyna limb = Target (5);
 		Run (0.02f);
@@ -89,6 +72,10 @@ public class FightTests : Scene {
 		Hit (limb, weapon, 10);
 		Hit (limb, weapon, 10);
 		Assert.Equal (85, limb.hp);
+		Assert.True (limb.GetComponent<ParticleSystem> ().isPlaying);
+		TextMesh text = Find ("DamageText").GetComponentInChildren<TextMesh> ();
+		Assert.Equal ("-15", text.text);
+		Assert.Equal (Color.red, text.color);
 		Run (0.46f);
 		Hit (limb, weapon, 4.9f);
 		weapon.layer = 9;
@@ -103,6 +90,9 @@ public class FightTests : Scene {
 		limb.def = 5;
 		Hit (limb, weapon, 10, 1);
 		Assert.Equal (80, limb.hp);
+		Assert.Equal (2, Engine.scene.FindAll (g => g.name == "DamageText").Count);
+		Run (0.3f);
+		Assert.Single (Engine.scene, g => g.name == "DamageText");
 	}
 
 	[Fact]
@@ -115,7 +105,7 @@ public class FightTests : Scene {
 		Assert.Same (skin, fist.transform.GetChild (1).GetComponent<Renderer> ().sharedMaterial);
 		Assert.Same (forearm, fist.transform.GetChild (0).GetComponent<Renderer> ().sharedMaterial);
 		Run (0.02f);
-		Near (new Vector3 (0, 20, 0), fist.GetComponent<Rigidbody> ().velocity);
+		Moving (new Vector3 (0, 20, 0), fist.transform);
 		limb.gameObject.SendMessage ("OnCollisionEnter", new Collision (fist.GetComponent<Collider> ()));
 		limb.gameObject.SendMessage ("OnCollisionEnter", new Collision (fist.GetComponent<Collider> ()));
 		fist.SendMessage ("OnCollisionEnter", new Collision (limb.GetComponent<Collider> ()));
@@ -137,31 +127,21 @@ public class FightTests : Scene {
 	}
 
 	[Fact]
-	public void LimbLostAtZeroHpStopsTheLimbsHangingFromIt () {
-		GameObject head = Limb ("Head"), arm = Limb ("Arm", head), hand = Limb ("Hand", arm);
-		Run (0.02f);
-		arm.SendMessage ("GetDamage", 60f);
-		Run (0.02f);
-		Assert.Equal (40, arm.GetComponent<Konczyna> ().hp);
-		arm.SendMessage ("GetDamage", 40f);
-		Run (0.02f);
-		Assert.True (arm == null);
-		Run (0.02f);
-		Assert.True (hand.GetComponent<Konczyna> ().stop);
-		Assert.False (head.GetComponent<Konczyna> ().stop);
-	}
-
-	[Fact]
-	public void LostBodyTakesItsParentStopSpreadsAndCialoShrinks () {
-		GameObject head = Limb ("Head"), body = Limb ("Body", head), hand = Limb ("Hand", body), finger = Limb ("Finger", hand);
+	public void LimbsLoseHpAndAtZeroAreLostWithTheLimbsHangingFromThemStopping () {
+		GameObject head = Limb ("Head"), body = Limb ("Body", head), arm = Limb ("Arm", body), hand = Limb ("Hand", arm), finger = Limb ("Finger", hand);
 		body.tag = "Cialo";
 		body.transform.localScale = new Vector3 (2, 2, 2);
 		Run (0.02f);
-		hand.GetComponent<Konczyna> ().stop = true;
 		body.SendMessage ("GetDamage", 50f);
+		arm.SendMessage ("GetDamage", 100f);
 		Run (0.02f);
-		Assert.True (finger.GetComponent<Konczyna> ().stop);
+		Assert.Equal (50, body.GetComponent<Konczyna> ().hp);
 		Near (new Vector3 (1.25f, 1.25f, 1.25f), body.transform.localScale);
+		Assert.True (arm == null);
+		Run (0.02f);
+		Assert.True (hand.GetComponent<Konczyna> ().stop);
+		Assert.True (finger.GetComponent<Konczyna> ().stop);
+		Assert.False (head.GetComponent<Konczyna> ().stop);
 		body.SendMessage ("GetDamage", 50f);
 		Run (0.02f);
 		Assert.True (head == null);
@@ -178,19 +158,19 @@ public class FightTests : Scene {
 		Run (0.02f);
 		foreach (Konczyna limb in new [] { right, left, spear, foot, stopped, straight })
 			limb.Throw ();
-		Near (new Vector3 (0, 0, -20), right.GetComponent<Rigidbody> ().velocity);
-		Near (new Vector3 (0, 0, 20), left.GetComponent<Rigidbody> ().velocity);
-		Near (new Vector3 (-120, 0, 0), head.GetComponent<Rigidbody> ().velocity);
-		Near (new Vector3 (20, 0, 0), straight.GetComponent<Rigidbody> ().velocity);
-		Near (new Vector3 (20, 0, 0), foot.GetComponent<Rigidbody> ().velocity);
-		Near (Vector3.zero, stopped.GetComponent<Rigidbody> ().velocity);
+		Moving (new Vector3 (0, 0, -20), right);
+		Moving (new Vector3 (0, 0, 20), left);
+		Moving (new Vector3 (-120, 0, 0), head.transform);
+		Moving (new Vector3 (20, 0, 0), straight);
+		Moving (new Vector3 (20, 0, 0), foot);
+		Moving (Vector3.zero, stopped);
 		right.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 		Run (0.4f);
-		Near (Vector3.zero, right.GetComponent<Rigidbody> ().velocity);
+		Moving (Vector3.zero, right);
 		Run (0.2f);
-		Near (new Vector3 (20, 0, 0), right.GetComponent<Rigidbody> ().velocity);
-		Near (Vector3.zero, spear.GetComponent<Rigidbody> ().velocity);
+		Moving (new Vector3 (20, 0, 0), right);
+		Moving (Vector3.zero, spear);
 		Run (0.2f);
-		Near (new Vector3 (20, -80, 0), spear.GetComponent<Rigidbody> ().velocity);
+		Moving (new Vector3 (20, -80, 0), spear);
 	}
 }

@@ -30,17 +30,14 @@ public abstract class Scene {
 	protected static void Near (Vector3 expected, Vector3 actual) {
 		Assert.True (Vector3.Distance (expected, actual) < 1e-3f, $"expected {expected}, got {actual}");
 	}
-	protected static void Set (object target, string field, object value) {
-		target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue (target, value);
-	}
-	protected static T Get<T> (object target, string field) {
-		return (T)target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue (target);
-	}
+	protected static void Moving (Vector3 velocity, Component part) => Near (velocity, part.GetComponent<Rigidbody> ().velocity);
+	// A private field that the engine fills from the scene.
+	protected static FieldInfo Field (object target, string name) => target.GetType ().GetField (name, BindingFlags.Instance | BindingFlags.NonPublic);
 	// A limb as the fighters have them: hinged to its parent limb, aiming at its own pointer.
 	protected static GameObject Limb (string name, GameObject parent = null, int layer = 8, float x = 0) {
 		GameObject limb = At (name, x);
 		limb.layer = layer;
-		Rigidbody body = limb.AddComponent<Rigidbody> ();
+		limb.AddComponent<Rigidbody> ();
 		limb.AddComponent<Collider> ();
 		limb.AddComponent<Konczyna> ().pointer = At ("Pointer", x + 1);
 		if (parent != null)
@@ -62,8 +59,9 @@ public abstract class Scene {
 		(piesc.damage, piesc.destruktor) = (30, Engine.Prefab (debris));
 		return Engine.Prefab (fist);
 	}
-	// The joystick's pad and its knob, the pad's centre at (100, 100).
-	protected static VirtualJoystick Joystick (float procentEkranu = 0.1f) {
+	// The joystick's pad and its knob, the pad's centre at (100, 100) on a screen 1000 high.
+	protected static VirtualJoystick Joystick () {
+		Screen.height = 1000;
 		GameObject pad = new GameObject ("Pad");
 		pad.AddComponent<RectTransform> ().position = new Vector3 (100, 100);
 		pad.AddComponent<Image> ();
@@ -71,7 +69,7 @@ public abstract class Scene {
 		knob.AddComponent<RectTransform> ().parent = pad.transform;
 		knob.AddComponent<Image> ();
 		VirtualJoystick joystick = pad.AddComponent<VirtualJoystick> ();
-		joystick.procentEkranu = procentEkranu;
+		joystick.procentEkranu = 0.1f;
 		return joystick;
 	}
 }

@@ -3,9 +3,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+#pragma warning disable 660, 661
 
 namespace UnityEngine {
-	// The host's side: a new scene, prefabs kept out of it, and one frame at a time.
 	public static class Engine {
 		internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		public static readonly List<GameObject> scene = new List<GameObject> ();
@@ -79,8 +79,6 @@ namespace UnityEngine {
 			return aNull || bNull ? aNull && bNull : ReferenceEquals (a, b);
 		}
 		public static bool operator != (Object a, Object b) => !(a == b);
-		public override bool Equals (object other) => ReferenceEquals (this, other);
-		public override int GetHashCode () => base.GetHashCode ();
 
 		// Copies the object with its children and components; references inside the copy point at the copies.
 		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation) {
@@ -95,7 +93,6 @@ namespace UnityEngine {
 		}
 		static GameObject Copy (GameObject original, Transform parent, Dictionary<Object, Object> map) {
 			GameObject copy = new GameObject (original.name) { tag = original.tag, layer = original.layer };
-			copy.SetActive (original.activeSelf);
 			copy.components.Clear ();
 			foreach (Component c in original.components) {
 				Component twin = (Component)cloner.Invoke (c, null);
@@ -107,8 +104,8 @@ namespace UnityEngine {
 			}
 			map [original] = copy;
 			copy.transform.children = new List<Transform> ();
-			copy.transform.parentTransform = null;
-			copy.transform.SetParent (parent, false);
+			copy.transform.parentTransform = parent;
+			parent?.children.Add (copy.transform);
 			foreach (Transform child in original.transform.children)
 				Copy (child.gameObject, copy.transform, map);
 			return copy;
@@ -186,12 +183,12 @@ namespace UnityEngine {
 		}
 		internal IEnumerable<GameObject> Tree () {
 			yield return this;
-			foreach (Transform child in transform.children.ToArray ())
+			foreach (Transform child in transform.children)
 				foreach (GameObject g in child.gameObject.Tree ())
 					yield return g;
 		}
 		internal void Kill () {
-			foreach (GameObject g in new List<GameObject> (Tree ())) {
+			foreach (GameObject g in Tree ()) {
 				g.dead = true;
 				Engine.scene.Remove (g);
 			}
@@ -235,8 +232,11 @@ namespace UnityEngine {
 
 		internal bool Running => owner != null && owner.gameObject.activeInHierarchy;
 		internal bool Ready => wait is Coroutine inner ? inner.done : Engine.time >= until;
+		// One that waits for this one to end goes on at once.
 		internal void Resume () {
 			done = !routine.MoveNext ();
+			if (done)
+				Engine.routines.FindAll (c => c.wait == this).ForEach (c => c.Resume ());
 			wait = routine.Current;
 			until = Engine.time + (wait is WaitForSeconds w ? w.seconds : 0);
 		}
@@ -261,14 +261,16 @@ namespace UnityEngine {
 			get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
 			set => localPosition = parentTransform == null ? value : value - parentTransform.position;
 		}
-		public Transform parent { get => parentTransform; set => SetParent (value, true); }
-		public void SetParent (Transform value, bool worldPositionStays) {
-			Vector3 world = position;
-			parentTransform?.children.Remove (this);
-			parentTransform = value;
-			value?.children.Add (this);
-			if (worldPositionStays)
+		// Keeps the world position, as in the engine.
+		public Transform parent {
+			get => parentTransform;
+			set {
+				Vector3 world = position;
+				parentTransform?.children.Remove (this);
+				parentTransform = value;
+				value?.children.Add (this);
 				position = world;
+			}
 		}
 		public Transform root => parentTransform == null ? this : parentTransform.root;
 		public int childCount => children.Count;

@@ -89,7 +89,7 @@ namespace UnityEngine {
 			random = new System.Random (seed);
 		}
 		public static float Range (float min, float max) => min + (float)random.NextDouble () * (max - min);
-		public static int Range (int min, int max) => max <= min ? min : random.Next (min, max);
+		public static int Range (int min, int max) => random.Next (min, max);
 	}
 
 	// Held in memory.
