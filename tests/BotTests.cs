@@ -34,16 +34,17 @@ public class BotTests : Scene {
 	[Fact]
 	public void BotWalksToPointsBetweenThePlayerAndTheArenaEdge () {
 		Si si = Bot (-96);
+		si.player.position = new Vector3 (-95, 0, 0);
 		Run (0.02f);
 		for (int leg = 0; leg < 3; leg++) {
 			Vector3 target = (Vector3)Field (si, "targetPosition").GetValue (si), from = si.transform.position;
-			Assert.InRange (target.x, -99, -94);
+			Assert.Equal (-94, target.x);
 			Assert.InRange (target.z, -4.5f, 4.5f);
 			Run (0.02f);
 			Near (from + (target - from).normalized * 0.1f, si.transform.position);
 			while (Field (si, "targetPosition").GetValue (si).Equals (target))
 				Run (0.02f);
-			Assert.True (Vector3.Distance (target, si.transform.position) < 0.5f);
+			Assert.InRange (Vector3.Distance (target, si.transform.position), 0.4f, 0.5f);
 		}
 	}
 

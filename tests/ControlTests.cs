@@ -19,13 +19,13 @@ public class ControlTests : Scene {
 		(button.myObject, button.Myfoot, button.hand) = (limb, foot, foot != null);
 		return button;
 	}
-	// A hand with its weapon, heading for a push pointer 2 ahead of it.
-	static Odepchniecie Pusher (GameObject head, float z) {
+	// A hand with its weapon, heading for a push pointer ahead of it.
+	static Odepchniecie Pusher (GameObject head, float z, float ahead) {
 		GameObject hand = Limb ("Hand", head);
 		hand.transform.position = new Vector3 (0, 0, z);
 		hand.AddComponent<CreatWeapon> ().weapon = At ("Sword", 0);
 		Odepchniecie push = hand.AddComponent<Odepchniecie> ();
-		push.pushPointer = At ("PushPointer", 2, 0, z);
+		push.pushPointer = At ("PushPointer", ahead, 0, z);
 		return push;
 	}
 
@@ -60,7 +60,7 @@ public class ControlTests : Scene {
 		Near (new Vector3 (0.5f, 0, -0.2f), joystick.inputVector);
 		Near (new Vector3 (40, -16), knob.anchoredPosition);
 		Input.axes ["Horizontal"] = Input.axes ["Vertical"] = -1;
-		joystick.OnDrag (new PointerEventData (new Vector2 (100, 400)));
+		joystick.OnDrag (new PointerEventData (new Vector2 (100, 250)));
 		Near (new Vector3 (0, 0, 1), joystick.inputVector);
 		Near (new Vector3 (0, 80), knob.anchoredPosition);
 		Assert.Equal ((-1f, 1f), (joystick.Horizontal (), joystick.Vertical ()));
@@ -120,13 +120,15 @@ public class ControlTests : Scene {
 	[Fact]
 	public void BothHandsReachTheirPushPointersThenPushBelowTheirPointersAndShoveTheOtherFighterFromItsBody () {
 		GameObject head = Limb ("Head");
-		Odepchniecie right = Pusher (head, -1), left = Pusher (head, 1);
+		Odepchniecie right = Pusher (head, -1, 2), left = Pusher (head, 1, 4);
 		(right.PrzeciwnyHand, left.PrzeciwnyHand) = (left.gameObject, right.gameObject);
 		Run (0.02f);
 		right.StartPush ();
 		left.StartPush ();
 		Run (0.02f);
 		Moving (new Vector3 (8, 0, 0), right);
+		Run (0.3f);
+		Assert.True (right.ready && right.push);
 		foreach (Odepchniecie hand in new [] { left, right }) {
 			while (hand.push)
 				Run (0.02f);
@@ -149,7 +151,9 @@ public class ControlTests : Scene {
 		right.gameObject.SendMessage ("OnCollisionEnter", contact);
 		Assert.Equal (1, botHead.drag);
 		Near ((chest.transform.position - right.transform.position).normalized * 160, botHead.velocity);
-		Run (0.72f);
+		Run (0.68f);
+		Assert.Equal (1, botHead.drag);
+		Run (0.04f);
 		Assert.Equal (250, botHead.drag);
 	}
 

@@ -76,7 +76,9 @@ public class FightTests : Scene {
 		TextMesh text = Find ("DamageText").GetComponentInChildren<TextMesh> ();
 		Assert.Equal ("-15", text.text);
 		Assert.Equal (Color.red, text.color);
-		Run (0.46f);
+		Run (0.36f);
+		Hit (limb, weapon, 10);
+		Run (0.1f);
 		Hit (limb, weapon, 4.9f);
 		weapon.layer = 9;
 		Hit (limb, weapon, 10);

@@ -7,7 +7,6 @@ using Xunit;
 // The engine's state is static, so the tests run one at a time.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// Each test starts from an empty scene and builds in code what the game's scene would hold.
 public abstract class Scene {
 	protected Scene () {
 		Engine.NewScene ();
