@@ -1,4 +1,4 @@
-// The host's part: builds what the game's scene holds, plays four seconds of it, and prints what happened.
+// The host's part: builds what the game's scene holds, plays a few seconds of it, and prints what happened.
 using System;
 using System.Collections.Generic;
 using System.Linq;
