@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LorvoNia;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -115,10 +114,6 @@ static class Program {
 			(button.myObject, button.hand, button.Myfoot) = (player [limb].gameObject, foot != null, foot);
 			g.SetActive (foot != null);
 		}
-		new GameObject ("Label").AddComponent<Text> ().gameObject.AddComponent<FontScaler> ().procentWysokosci = 20;
-		ELMEVEX_CameraMovement path = Make ("Camera", null, -98, 5, -12).AddComponent<ELMEVEX_CameraMovement> ();
-		path.gameObject.AddComponent<Camera> ();
-		path.GetType ().GetField ("targePosition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue (path, new Vector3 (-98, 5, -8));
 
 		Play (0.1f);
 		joystick.OnPointerDown (new PointerEventData (new Vector2 (15, 0)));
