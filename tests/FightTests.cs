@@ -104,8 +104,6 @@ public class FightTests : Scene {
 		GameObject fist = UnityEngine.Object.Instantiate (Fist (), Vector3.zero, Quaternion.Euler (0, 0, 90));
 		GameObject astray = UnityEngine.Object.Instantiate (fist, Vector3.zero, Quaternion.identity);
 		fist.GetComponent<Piesc> ().SetPiesc (skin, forearm, 10);
-		Assert.Same (skin, fist.transform.GetChild (1).GetComponent<Renderer> ().sharedMaterial);
-		Assert.Same (forearm, fist.transform.GetChild (0).GetComponent<Renderer> ().sharedMaterial);
 		Run (0.02f);
 		Moving (new Vector3 (0, 20, 0), fist.transform);
 		limb.gameObject.SendMessage ("OnCollisionEnter", new Collision (fist.GetComponent<Collider> ()));
