@@ -13,7 +13,7 @@ public class CreatWeapon : MonoBehaviour {
 			if (!bot) {
 				// The player's weapon is turned by -90 degrees around z and the bot's by 180
 				// around x and +90 around z so each faces its opponent.
-				GameObject weap = Instantiate (weapons [PlayerPrefs.GetInt ("weapon")], this.transform.position, Quaternion.Euler (transform.rotation.x, transform.rotation.y, transform.rotation.z - 90));
+				GameObject weap = Instantiate (weapons [PlayerPrefs.GetInt ("weapon")], this.transform.position, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z - 90));
 				weap.GetComponent<HingeJoint> ().connectedBody = gameObject.GetComponent<Rigidbody> ();
 				// Layer matching keeps the weapon out of the owner's own hit checks in GetHit.
 				weap.layer = gameObject.layer;
@@ -23,7 +23,7 @@ public class CreatWeapon : MonoBehaviour {
 				}
 			} 
 			else {
-				GameObject weap2 = Instantiate (weapons [PlayerPrefs.GetInt ("weapon")], this.transform.position, Quaternion.Euler (transform.rotation.x + 180, transform.rotation.y, transform.rotation.z + 90)); 
+				GameObject weap2 = Instantiate (weapons [PlayerPrefs.GetInt ("weapon")], this.transform.position, Quaternion.Euler (transform.eulerAngles.x + 180, transform.eulerAngles.y, transform.eulerAngles.z + 90)); 
 				weap2.GetComponent<HingeJoint> ().connectedBody = gameObject.GetComponent<Rigidbody> ();
 				weap2.layer = gameObject.layer;
 				weapon = weap2;

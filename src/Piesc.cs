@@ -22,7 +22,7 @@ public class Piesc : MonoBehaviour {
 		gameObject.layer = layer;
 	}
 	void OnCollisionEnter(Collision collision){
-		GameObject obj=Instantiate (destruktor,transform.position,Quaternion.Euler(transform.rotation.x,transform.rotation.y+90,transform.rotation.z)) as GameObject ;
+		GameObject obj=Instantiate (destruktor,transform.position,Quaternion.Euler(transform.eulerAngles.x,transform.eulerAngles.y+90,transform.eulerAngles.z)) as GameObject ;
 		obj.GetComponent<Renderer> ().material = transform.GetChild (1).GetComponent<Renderer> ().sharedMaterial;
 		Destroy(gameObject );
 	}

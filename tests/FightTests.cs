@@ -54,10 +54,12 @@ public class FightTests : Scene {
 	[Fact]
 	public void WeaponIsHingedToTheHandAndTurnedForPlayerOrBot () {
 		GameObject hand = Hand (8), botHand = Hand (9, true);
+		hand.transform.rotation = botHand.transform.rotation = Quaternion.Euler (20, 40, 30);
 		Run (0.02f);
 		GameObject weapon = hand.GetComponent<CreatWeapon> ().weapon, botWeapon = botHand.GetComponent<CreatWeapon> ().weapon;
-		Assert.Equal (Quaternion.Euler (0, 0, -90), weapon.transform.rotation);
-		Assert.Equal (Quaternion.Euler (180, 0, 90), botWeapon.transform.rotation);
+		Vector3 v = new Vector3 (1, 2, 3);
+		Near (Quaternion.Euler (20, 40, -60) * v, weapon.transform.rotation * v);
+		Near (Quaternion.Euler (200, 40, 120) * v, botWeapon.transform.rotation * v);
 		Assert.Same (hand.GetComponent<Rigidbody> (), weapon.GetComponent<HingeJoint> ().connectedBody);
 		Assert.Equal (8, weapon.transform.GetChild (1).gameObject.layer);
 		Assert.Equal (9, botWeapon.layer);

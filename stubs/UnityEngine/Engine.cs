@@ -276,5 +276,12 @@ namespace UnityEngine {
 		public int childCount => children.Count;
 		public Transform GetChild (int index) => children [index];
 		public Vector3 right => rotation * Vector3.right;
+		// In degrees, x from -90 to 90, as Quaternion.Euler takes them.
+		public Vector3 eulerAngles {
+			get {
+				Vector3 f = rotation * Vector3.forward, u = rotation * new Vector3 (0, 1);
+				return new Vector3 (MathF.Asin (-f.y), MathF.Atan2 (f.x, f.z), MathF.Atan2 (right.y, u.y)) * (180 / MathF.PI);
+			}
+		}
 	}
 }
