@@ -23,7 +23,7 @@ public class Si : MonoBehaviour {
 		}
 		timer += Time.deltaTime;
 		// Attacks only within 5 units, at random gaps of 0.3 to 0.7 s after the first 1 s.
-		if ((timer >= licznik) && Vector3.Distance (player.position, transform.position) < 5) {		
+		if ((timer >= licznik) && Vector3.Distance (player.position, transform.position) < 5 && System.Array.Exists (konczynyGracza, k => k != null)) {		
 			 NormalAttack();	
 			licznik = Random.Range (0.3f, 0.7f);
 			timer=0;
@@ -51,10 +51,10 @@ public class Si : MonoBehaviour {
 		}
 	}
 	void WylosujTargetDoAtaku(){
-		if (atakujacaKonczyna == atakujaceKonczyny [0] || atakujacaKonczyna == atakujaceKonczyny [1]) {
+		if ((atakujacaKonczyna == atakujaceKonczyny [0] || atakujacaKonczyna == atakujaceKonczyny [1]) && System.Array.FindIndex (konczynyGracza, 4, k => k != null) >= 0) {
 			do{
-				// Limbs 0 and 1 only target indexes 4 and up; the loop repeats until a live limb
-				// is drawn, so it never ends if every slot is null.
+				// Limbs 0 and 1 target indexes 4 and up while one is left; the loop repeats until a
+				// live limb is drawn.
 				int wylosowanyNumer = Random.Range (4, konczynyGracza.Length);
 				targetDoAtaku =konczynyGracza[wylosowanyNumer] ;
 			}while (targetDoAtaku == null);

@@ -70,6 +70,12 @@ public class BotTests : Scene {
 			si.player.position = new Vector3 (stop ? -100 : -110, 0, 0);
 			Assert.Equal (-1, Attack (si).limb);
 		}
+		si.player.position = new Vector3 (-100, 0, 0);
+		Array.Fill (si.konczynyGracza, null, 4, 8);
+		for (int i = 0; i < 20; i++)
+			Assert.InRange (Attack (si).aim.y, -0.1f, 3.1f);
+		Array.Fill (si.konczynyGracza, null);
+		Assert.Equal (-1, Attack (si).limb);
 	}
 
 	[Fact]
