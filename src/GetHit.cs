@@ -30,7 +30,7 @@ public class GetHit : MonoBehaviour {
 		}
 	}
 	public void ShowDamage(float dmg){
-		GameObject obj=Instantiate (text ,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		GameObject obj=Instantiate (text ,transform.position,Quaternion.Euler(0,0,0));
 		// Damage text takes the hit particle colour, so the numbers match each fighter's colour.
 		obj.GetComponentInChildren <TextMesh > ().color =particle.gameObject.GetComponent<ParticleSystemRenderer>().material.color ;
 		obj.GetComponentInChildren <TextMesh > ().text ="-"+Mathf.Round(dmg).ToString ();

@@ -22,7 +22,7 @@ public class Piesc : MonoBehaviour {
 		gameObject.layer = layer;
 	}
 	void OnCollisionEnter(Collision collision){
-		GameObject obj=Instantiate (destruktor,transform.position,Quaternion.Euler(transform.eulerAngles.x,transform.eulerAngles.y+90,transform.eulerAngles.z)) as GameObject ;
+		GameObject obj=Instantiate (destruktor,transform.position,Quaternion.Euler(transform.eulerAngles.x,transform.eulerAngles.y+90,transform.eulerAngles.z));
 		obj.GetComponent<Renderer> ().material = transform.GetChild (1).GetComponent<Renderer> ().sharedMaterial;
 		Destroy(gameObject );
 	}
