@@ -7,7 +7,7 @@ public class Blok : MonoBehaviour {
 		if (block) {
 			// Velocity is set directly, not added, so the limb moves toward the pointer at a
 			// steady 8 units per second while blocking.
-			Vector3 force = (new Vector3 (pointer.transform.position.x, pointer.transform.position.y, pointer.transform.position.z) - transform.position).normalized * 8;
+			Vector3 force = (pointer.transform.position - transform.position).normalized * 8;
 			gameObject.GetComponent<Rigidbody> ().velocity = force;
 		}
 	}
