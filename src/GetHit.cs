@@ -20,11 +20,11 @@ public class GetHit : MonoBehaviour {
 				Konczyna Konc = gameObject.GetComponent<Konczyna> ();
 				float defense=Konc.def;
 				if (collision.gameObject.tag == "Bron") {	
-					Weapon wao = collision.gameObject.GetComponent<Weapon> ();
-					wao.Dealdamage (velocity, defense, gameObject, collision.collider);
+					Weapon weapon = collision.gameObject.GetComponent<Weapon> ();
+					weapon.Dealdamage (velocity, defense, gameObject, collision.collider);
 				} else if (collision.gameObject.tag == "BronSkill") {	
-					Piesc wao2 = collision.gameObject.GetComponent<Piesc> ();
-					wao2.Dealdamage (velocity, defense, gameObject);
+					Piesc piesc = collision.gameObject.GetComponent<Piesc> ();
+					piesc.Dealdamage (velocity, defense, gameObject);
 				} 
 			}
 		}

@@ -44,8 +44,8 @@ public class Konczyna : MonoBehaviour {
 	}
 	public void Throw () {
 		if (!stop) {
-			Konczyna sign= hj.connectedBody.gameObject.GetComponent<Konczyna>();
-			if (sign.stop)
+			Konczyna parent= hj.connectedBody.gameObject.GetComponent<Konczyna>();
+			if (parent.stop)
 				stop = true;
 
 

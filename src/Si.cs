@@ -70,8 +70,8 @@ public class Si : MonoBehaviour {
 		WylosujKonczyne ();
 	WylosujTargetDoAtaku();
 		Vector3 direction = targetDoAtaku.transform.position -atakujacaKonczyna.transform.position ;
-		Konczyna zmienna = atakujacaKonczyna.GetComponent<Konczyna>();
-		if (!zmienna.stop) {
+		Konczyna konczyna = atakujacaKonczyna.GetComponent<Konczyna>();
+		if (!konczyna.stop) {
 			atakujacaKonczyna.GetComponent<Rigidbody> ().AddForce (direction * 1000);
 		}
 	}
